@@ -10,11 +10,16 @@ using MagickImage = ImageMagickNET.Image;
 namespace ImageLabels
 {
     /// <summary>
-    /// Draws a stored overlay image onto each frame, through ImageMagick when it can and through
-    /// GDI+ with the alpha matrix when ImageMagick throws.
+    /// Draws a stored overlay image onto each frame, either through ImageMagick, falling back to
+    /// GDI+ with the alpha matrix when ImageMagick throws, or through GDI+ alone.
     /// </summary>
     internal sealed class ImageLabelFilter : FrameFilter
     {
+        public ImageLabelFilter(bool useImageMagick)
+        {
+	        m_UseImageMagick = useImageMagick;
+        }
+
 	    private IImageLabelSettings Settings
         {
 			get { return m_Settings; }
@@ -37,14 +42,20 @@ namespace ImageLabels
 	            {
 		            m_Image = Settings.Image;
 	            }
+	            else
+	            {
+		            LoadImage(Settings.FileName);
+	            }
             }
 
 			// Rotation is applied to the stored image each time settings are applied while
 			// rotation is enabled, so repeated calls add their angles together.
-			if (!Settings.EnableRotation)
-				return;
+			if (Settings.EnableRotation)
+				Rotate(Settings.RotationAngle);
 
-			Rotate(Settings.RotationAngle);
+			// The overlay is drawn at the frame's top-left corner, where ImageMagick composites it.
+			if (m_Image != null)
+				m_Rectangle = new Rectangle(0, 0, m_Image.Width, m_Image.Height);
         }
 
         private static ColorMatrix GetColorMatrix(IImageLabelSettings settings)
@@ -191,6 +202,12 @@ namespace ImageLabels
 		    if (!Settings.Enabled)
 			    return;
 
+		    if (!m_UseImageMagick)
+		    {
+			    DrawImage(original);
+			    return;
+		    }
+
 		    // The ImageMagick image is built lazily on the first enabled frame and reused after
 		    // that.
 		    if (m_MagickImage == null && LoadMagickImage(ref original) == false)
@@ -217,20 +234,25 @@ namespace ImageLabels
 			}
 			catch (SEHException) //image magick is not stable around here
 			{
-				if (original != null)
-				{
-					using (var graphics = Graphics.FromImage(original))
-					{
-						if (m_Image != null)
-						{
-							graphics.DrawImage(m_Image, m_Rectangle, 0, 0, m_Image.Width, m_Image.Height, GraphicsUnit.Pixel, m_ImageAttributes);
-						}
-					}
-				}
+				DrawImage(original);
 			}
 
 			Array.Clear(originalBytes, 0, originalBytes.Length);
 			originalBytes = null;
+	    }
+
+	    private void DrawImage(Image original)
+	    {
+			if (original != null)
+			{
+				using (var graphics = Graphics.FromImage(original))
+				{
+					if (m_Image != null)
+					{
+						graphics.DrawImage(m_Image, m_Rectangle, 0, 0, m_Image.Width, m_Image.Height, GraphicsUnit.Pixel, m_ImageAttributes);
+					}
+				}
+			}
 	    }
 
 	    protected override void ReleaseResources()
@@ -262,6 +284,7 @@ namespace ImageLabels
         private Rectangle m_Rectangle;
         private MagickImage m_MagickImage;
         private static ImageConverter m_Converter;
+        private readonly bool m_UseImageMagick;
 
         #endregion
     }

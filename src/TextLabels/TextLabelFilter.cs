@@ -103,6 +103,8 @@ namespace TextLabels
 			using (var richTextBox = new RichTextBox())
 			{
 				richTextBox.Rtf = Settings.RtfString;
+				// Mono leaves the caret at the end of the text once Rtf is set.
+				richTextBox.Select(0, 0);
 				m_SolidBrush = InitializeBackgroundBrush();
 				m_Message = richTextBox.Text;
 				// The font size follows frame width: a factor of 0.02 on a 640-wide frame gives
