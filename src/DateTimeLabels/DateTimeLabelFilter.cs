@@ -29,7 +29,8 @@ namespace DateTimeLabels
 			// between frames.
 			var message = captured.ToString(Settings.Format);
 			using (var graphics = Graphics.FromImage(original))
-			using (var font = new Font(FontFamily.GenericSansSerif, (float)(Settings.FontSizeScalingFactor * original.Width)))
+			using (var fontFamily = FontFamily.GenericSansSerif)
+			using (var font = new Font(fontFamily, (float)(Settings.FontSizeScalingFactor * original.Width)))
 			using (var backgroundBrush = new SolidBrush(Color.FromArgb(Settings.AlphaValue, Settings.BackColor)))
 			using (var foregroundBrush = new SolidBrush(Settings.ForeColor))
 			{
