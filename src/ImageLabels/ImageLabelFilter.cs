@@ -48,10 +48,16 @@ namespace ImageLabels
 	            }
             }
 
-			// Rotation is applied to the stored image each time settings are applied while
-			// rotation is enabled, so repeated calls add their angles together.
+			// The stored image keeps its rotation, so it is turned only by the angle it still lacks.
 			if (Settings.EnableRotation)
-				Rotate(Settings.RotationAngle);
+			{
+				Rotate(Settings.RotationAngle - m_RotationAngle);
+				m_RotationAngle = Settings.RotationAngle;
+			}
+
+			// The ImageMagick image is rebuilt from the changed image on the next frame.
+			m_MagickImage?.Dispose();
+			m_MagickImage = null;
 
 			// The overlay is drawn at the frame's top-left corner, where ImageMagick composites it.
 			if (m_Image != null)
@@ -227,9 +233,9 @@ namespace ImageLabels
 					// Atop keeps the frame's own coverage, so the overlay shows only where the
 					// frame has pixels.
 					overlay.Composite(m_MagickImage, 0, 0, ImageMagickNET.CompositeOperator.AtopCompositeOp);
+					var composited = overlay.ToBitmap();
 					original.Dispose();
-					original = null;
-					original = overlay.ToBitmap();
+					original = composited;
 				}
 			}
 			catch (SEHException) //image magick is not stable around here
@@ -285,6 +291,7 @@ namespace ImageLabels
         private MagickImage m_MagickImage;
         private static ImageConverter m_Converter;
         private readonly bool m_UseImageMagick;
+        private float m_RotationAngle;
 
         #endregion
     }
