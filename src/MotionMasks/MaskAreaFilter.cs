@@ -23,24 +23,24 @@ namespace MotionMasks
 			m_Settings = settings;
 		}
 
-		private float Xf
+		private float ScaleX
 		{
-			get { return m_Xf; }
+			get { return m_ScaleX; }
 		}
 
 		internal void SetScaleX(float value)
 		{
-			m_Xf = value;
+			m_ScaleX = value;
 		}
 
-		private float Yf
+		private float ScaleY
 		{
-			get { return m_Yf; }
+			get { return m_ScaleY; }
 		}
 
 		internal void SetScaleY(float value)
 		{
-			m_Yf = value;
+			m_ScaleY = value;
 		}
 
 	    protected override void ProcessFrame(ref Image original, DateTime captured)
@@ -78,31 +78,31 @@ namespace MotionMasks
 		    var maskArea = new List<PointF[]>();
 			foreach (var points in Settings.MaskAreaList)
 			{
-				var points2 = new List<PointF>();
+				var scaledPoints = new List<PointF>();
 				foreach (var point in points)
 				{
 					// Points are stored as percentages of the frame: X 50 on a 640-wide frame with
 					// scale 1 gives 320.
-					var x = size.Width * point.X / 100f * Xf;
-					var y = size.Height * point.Y / 100f * Yf;
-					points2.Add(new PointF(x, y));
+					var x = size.Width * point.X / 100f * ScaleX;
+					var y = size.Height * point.Y / 100f * ScaleY;
+					scaledPoints.Add(new PointF(x, y));
 				}
-				maskArea.Add(points2.ToArray());
+				maskArea.Add(scaledPoints.ToArray());
 			}
 			return maskArea;
 		}
 
-		private static Region GenerateRegion(IEnumerable<PointF[]> points)
+		private static Region GenerateRegion(IEnumerable<PointF[]> polygons)
 		{
 			// Starting from an empty rectangle makes the union contain only the polygons; an empty
 			// list yields nothing to shade.
 			var region = new Region(new Rectangle(0, 0, 0, 0));
-			foreach (var point in points)
+			foreach (var polygon in polygons)
 			{
 				using (var path = new GraphicsPath())
 				{
 					path.StartFigure();
-					path.AddPolygon(point);
+					path.AddPolygon(polygon);
 					path.CloseFigure();
 					region.Union(path);
 				}
@@ -138,8 +138,8 @@ namespace MotionMasks
 		#region Private Fields
 
 		private IMotionDetectionSettings m_Settings;
-		private float m_Xf;
-		private float m_Yf;
+		private float m_ScaleX;
+		private float m_ScaleY;
 
 		#endregion
     }
