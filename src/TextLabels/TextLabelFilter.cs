@@ -17,7 +17,7 @@ namespace TextLabels
 	        m_Settings = settings;
 	        // Forces font, brushes and layout to be rebuilt on the next frame so new settings and
 	        // frame size are used.
-	        m_Initialize = false;
+	        m_Initialized = false;
         }
 
 		private ITextLabelSettings Settings
@@ -32,12 +32,12 @@ namespace TextLabels
 
 			using (var graphics = GetGraphics(original))
 			{
-				if (m_Initialize == false)
+				if (m_Initialized == false)
 				{
 					// Old GDI objects are released before Initialize replaces them.
 					ReleaseResources();
 					Initialize(original, graphics);
-					m_Initialize = true;
+					m_Initialized = true;
 				}
 
 				DrawMessage(graphics);
@@ -80,11 +80,11 @@ namespace TextLabels
 
 		private void DisposeBackgroundBrush()
 		{
-			if (m_SolidBrush == null)
+			if (m_BackgroundBrush == null)
 				return;
 
-			m_SolidBrush.Dispose();
-			m_SolidBrush = null;
+			m_BackgroundBrush.Dispose();
+			m_BackgroundBrush = null;
 		}
 
 		private void DisposeForegroundBrush()
@@ -105,7 +105,7 @@ namespace TextLabels
 				richTextBox.Rtf = Settings.RtfString;
 				// Mono leaves the caret at the end of the text once Rtf is set.
 				richTextBox.Select(0, 0);
-				m_SolidBrush = InitializeBackgroundBrush();
+				m_BackgroundBrush = InitializeBackgroundBrush();
 				m_Message = richTextBox.Text;
 				// The font size follows frame width: a factor of 0.02 on a 640-wide frame gives
 				// 12.8.
@@ -165,7 +165,7 @@ namespace TextLabels
 			// Text wraps at the frame width, and the box is clamped to it so it never gets wider
 			// than the frame.
 			var size = graphics.MeasureString(m_Message, m_Font, imageWidth);
-			size.Width = System.Math.Min(size.Width, imageWidth);
+			size.Width = Math.Min(size.Width, imageWidth);
 			return new RectangleF(CalculateMessageBoxCoordinates(original, size), size);
 		}
 
@@ -192,7 +192,7 @@ namespace TextLabels
 
 		private void DrawMessage(Graphics graphics)
 		{
-			graphics.FillRectangle(m_SolidBrush, m_Rectangle);
+			graphics.FillRectangle(m_BackgroundBrush, m_Rectangle);
 			graphics.DrawString(m_Message, m_Font, m_FontBrush, m_Rectangle, m_Format);
 		}
 
@@ -202,14 +202,14 @@ namespace TextLabels
 
 		private ITextLabelSettings m_Settings;
 
-		private SolidBrush m_SolidBrush;
+		private SolidBrush m_BackgroundBrush;
 		private SolidBrush m_FontBrush;
 		private RectangleF m_Rectangle;
 		private StringFormat m_Format;
 		private string m_Message;
 		private Font m_Font;
 
-		private bool m_Initialize;
+		private bool m_Initialized;
 
 	    #endregion
 	}
