@@ -119,20 +119,19 @@ namespace ImageLabels
                                           Math.Min(255, color.B + (gap)))
                                          );
 
-                using (Bitmap transparentColor = new Bitmap(m_Image.Width, m_Image.Height, m_Image.PixelFormat))
+                using (Bitmap transparentImage = new Bitmap(m_Image.Width, m_Image.Height, m_Image.PixelFormat))
                 {
                     // The target starts transparent so keyed pixels stay see-through after
                     // drawing.
-                    transparentColor.MakeTransparent();
-                    using (Graphics graph = Graphics.FromImage(transparentColor))
+                    transparentImage.MakeTransparent();
+                    using (Graphics graph = Graphics.FromImage(transparentImage))
                     {
                         graph.DrawImage(m_Image, new Rectangle(0, 0, m_Image.Width, m_Image.Height), 0, 0, m_Image.Width, m_Image.Height, GraphicsUnit.Pixel, bmpImgAttributes);
                     }
 
                     m_Image.Dispose();
-                    m_Image = null;
                     // A clone is kept because the using block disposes the drawn bitmap.
-                    m_Image = (Bitmap)transparentColor.Clone();
+                    m_Image = (Bitmap)transparentImage.Clone();
                 }
             }
         }
@@ -153,7 +152,6 @@ namespace ImageLabels
 	        m_MagickImage = new MagickImage(image);
 	        // The byte copy is cleared once ImageMagick has built its own image from it.
 	        Array.Clear(image, 0, image.Length);
-	        image = null;
 
 	        return true;
         }
@@ -244,7 +242,6 @@ namespace ImageLabels
 			}
 
 			Array.Clear(originalBytes, 0, originalBytes.Length);
-			originalBytes = null;
 	    }
 
 	    private void DrawImage(Image original)
